@@ -25,7 +25,7 @@ public class ChangePlayer: MonoBehaviour
         offset = transform.position - characterToFollow.transform.position; // For us to not be in the cube, set an offset between us and the cube at the start of the scene so we don't start at the same spot. We still want to follow the cube obviously so we'll still use the cube's position to give us our camera new position
     }
     // Update is called once per frame
-    void Update() { checkZoom(); }
+    void Update() { checkZoom(); disparar(); }
     
     void LateUpdate()
     {
