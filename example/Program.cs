@@ -9,11 +9,17 @@ public static class Program
 {
     public static void Main()
     {
+        Load();
+        for (string line; (line = Console.ReadLine()) != null;) Run(line);
+    }
+
+    // Loads the menu and runs its first frame.
+    public static void Load()
+    {
         Application.levels["Menu"] = Menu;
         Application.levels["Scenes/Levels/Level1"] = Level1;
         Application.LoadLevel("Menu");
         Engine.Frame();
-        for (string line; (line = Console.ReadLine()) != null;) Run(line);
     }
 
     static void Menu()
