@@ -47,8 +47,8 @@ public class ControlDeBala : MonoBehaviour {
     }
     private void OnCollisionEnter2D(Collision2D collision){
         
-        // Anything not tagged player breaks the bullet, which is removed one second later.
-        if (collision.gameObject.tag != "player"){
+        // Anything not tagged Player breaks the bullet, which is removed one second later.
+        if (collision.gameObject.tag != "Player"){
             anim.SetBool("destroy", true);
             
             Destroy(this.gameObject, 1f);

@@ -126,12 +126,9 @@ public class PlayerMovement : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D collision)
     {
-        if(isPlaying){
-            if (collision.gameObject.tag == "Floor")
-            {
-                canJump = true;
-            }
-            
+        if (collision.gameObject.tag == "Floor")
+        {
+            canJump = true;
         }
     }
 

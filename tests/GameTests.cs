@@ -59,6 +59,9 @@ public class GameTests
         Assert.Equal(Vector2.zero, body.velocity);
         Run("hit Archer Floor", "press Space", "wait 0.02");
         Assert.Equal(new Vector2(0, 4), body.velocity);
+        body.velocity = Vector2.zero;
+        Run("click Locksmith", "hit Archer Floor", "click Archer", "press Space", "wait 0.02");
+        Assert.Equal(new Vector2(0, 4), body.velocity);
     }
 
     [Fact]
@@ -111,8 +114,7 @@ public class GameTests
         var xs = new List<float>();
         for (var i = 0; i < 3; i++, Run("wait 0.1")) xs.Add(arrow.position.x);
         Assert.True(xs[2] - xs[1] > xs[1] - xs[0] && xs[1] > xs[0]);
-        new GameObject("Guard") { tag = "player" };
-        Run("hit Flecha(Clone) Guard", "wait 1");
+        Run("hit Flecha(Clone) Archer", "wait 1");
         Assert.Null(Param("Flecha(Clone)", "destroy"));
         Run("hit Flecha(Clone) Box");
         Assert.Equal(true, Param("Flecha(Clone)", "destroy"));
