@@ -21,8 +21,7 @@ public class CuerdaController : MonoBehaviour
         // While layer 0 is in the fall state, the tagged obstacle is looked up and destroyed each
         // frame, so it goes as soon as the fall starts.
         if (anim.GetCurrentAnimatorStateInfo(0).IsName("Candelabro_fall")){
-            GameObject canievent = GameObject.FindGameObjectWithTag("BigFuckingBox");
-        Destroy(canievent);
+            Destroy(GameObject.FindGameObjectWithTag("BigFuckingBox"));
 
         }
     }
