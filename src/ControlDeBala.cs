@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ControlDeBala : MonoBehaviour {
-    private Rigidbody2D buletRb;
+    private Rigidbody2D bulletRb;
     private GameObject jugador;
     private Transform transformacion;
 
@@ -19,7 +19,7 @@ public class ControlDeBala : MonoBehaviour {
 
 
     private void Awake() {
-        buletRb = GetComponent<Rigidbody2D>();
+        bulletRb = GetComponent<Rigidbody2D>();
 
     }
 
@@ -38,12 +38,12 @@ public class ControlDeBala : MonoBehaviour {
         x += 0.5f;
 
         // The vertical part keeps the body's current velocity.
-        mov = new Vector2(x, buletRb.velocity.y);
+        mov = new Vector2(x, bulletRb.velocity.y);
 
     }
     private void FixedUpdate(){
         // Time.deltaTime returns the fixed step inside FixedUpdate.
-        buletRb.MovePosition(buletRb.position + mov * speed * Time.deltaTime);
+        bulletRb.MovePosition(bulletRb.position + mov * speed * Time.deltaTime);
     }
     private void OnCollisionEnter2D(Collision2D collision){
         
